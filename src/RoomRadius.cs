@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class RoomRadius : MonoBehaviour
+{
+    public float RoomRadiusNumber;
+
+    public float GetRoomRadius()
+    {
+        return RoomRadiusNumber;
+    }
+}

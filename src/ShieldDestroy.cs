@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class ShieldDestroy : MonoBehaviour
+{
+    private GameObject player;
+    private int shieldDurability;
+    public GameObject DestroyWhat;
+
+
+    void Start()
+    {
+        int shieldAmount = ItemManager.Instance.GetItemCount("Shield");
+        shieldDurability = shieldAmount;
+    }
+
+    public void LowerDurability(int X)
+    {
+        shieldDurability = shieldDurability - X;
+    }
+
+    void Update()
+    {
+        if (shieldDurability <= 0)
+        {
+            Destroy(DestroyWhat);
+        }
+    }
+}

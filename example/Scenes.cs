@@ -222,7 +222,7 @@ public static class Scenes
         Look(Make("Sword", pivot.transform, 0, -1), "sword");
         GameObject swing = Make("Swing", prefabs);
         Look(swing, "swing");
-        Circle(swing, 1.5f, true).offset = new Vector2(0, 1.5f);
+        Circle(swing, 2, true).offset = new Vector2(0, 2.5f);
         swing.AddComponent<SwordHit>();
         SwordControl sword = pivot.AddComponent<SwordControl>();
         sword.prefabToSpawn = swing;

@@ -388,6 +388,8 @@ namespace UnityEngine
                 }
                 sb.AppendLine(string.Join(" ", parts));
             }
+            // Under an object that is shown, its whole tree is shown.
+            if (filter == "" || g.name.Contains(filter)) filter = "";
             foreach (Transform child in g.transform.children.Where(c => !c.IsGone && c.gameObject.activeSelf)) Describe(child.gameObject, depth + 1, filter, sb);
         }
 
@@ -469,7 +471,7 @@ namespace UnityEngine
         {
             for (Type t = from.GetType(); t != null && t != typeof(Object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsNotSerialized && (t.Assembly == typeof(Object).Assembly || f.IsPublic || f.IsDefined(typeof(SerializeField))))
+                    if (!f.IsDefined(typeof(NonSerializedAttribute)) && (t.Assembly == typeof(Object).Assembly || f.IsPublic || f.IsDefined(typeof(SerializeField))))
                         f.SetValue(to, Remap(f.GetValue(from), map));
         }
 
@@ -490,7 +492,7 @@ namespace UnityEngine
                     return newList;
             }
             Type type = value.GetType();
-            if (type.IsValueType || !type.IsSerializable || value is Delegate) return value;
+            if (type.IsValueType || !type.IsDefined(typeof(SerializableAttribute)) || value is Delegate) return value;
             object made = Activator.CreateInstance(type, true);
             foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 f.SetValue(made, Remap(f.GetValue(value), map));

@@ -336,6 +336,7 @@ namespace UnityEngine
 
         static string F(float v) => v.ToString("0.##", CultureInfo.InvariantCulture);
         static string V(Vector3 v) => $"({F(v.x)}, {F(v.y)})";
+        static string Alpha(Graphic g) => F(g.color.a) == "1" ? "" : " alpha " + F(g.color.a);
 
         static string Show(string filter)
         {
@@ -367,10 +368,10 @@ namespace UnityEngine
                             if (r.flipX) parts.Add("flipX");
                             break;
                         case Image i:
-                            parts.Add("image " + (i.sprite?.name ?? "none") + (i.color.a != 1 ? " alpha " + F(i.color.a) : ""));
+                            parts.Add("image " + (i.sprite?.name ?? "none") + Alpha(i));
                             break;
                         case TMPro.TextMeshProUGUI text:
-                            parts.Add($"text \"{text.text}\"" + (text.color.a != 1 ? " alpha " + F(text.color.a) : ""));
+                            parts.Add($"text \"{text.text}\"" + Alpha(text));
                             break;
                         case Camera cam:
                             parts.Add(cam.enabled ? "camera on" : "camera off");

@@ -43,7 +43,6 @@ public static class Scenes
     {
         Make("SavedStats").AddComponent<SavedStats>();
         Make("ItemManager").AddComponent<ItemManager>();
-        Make("Main Camera", tag: "MainCamera").AddComponent<Camera>();
         GameObject canvas = Make("Menu Canvas");
         canvas.AddComponent<Canvas>();
         GameObject play = MakeUi("Play", canvas.transform, 0, 0, 4, 1);
@@ -398,9 +397,9 @@ public static class Scenes
         return ui;
     }
 
-    static GameObject Make(string name, Transform parent = null, float x = 0, float y = 0, string tag = "Untagged")
+    static GameObject Make(string name, Transform parent = null, float x = 0, float y = 0, string tag = "Untagged", bool ui = false)
     {
-        GameObject go = new GameObject(name);
+        GameObject go = ui ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
         go.tag = tag;
         go.transform.SetParent(parent, false);
         go.transform.localPosition = new Vector3(x, y, 0);
@@ -409,9 +408,7 @@ public static class Scenes
 
     static GameObject MakeUi(string name, Transform parent, float x, float y, float width, float height)
     {
-        GameObject go = new GameObject(name, typeof(RectTransform));
-        go.transform.SetParent(parent, false);
-        go.transform.localPosition = new Vector3(x, y, 0);
+        GameObject go = Make(name, parent, x, y, ui: true);
         ((RectTransform)go.transform).sizeDelta = new Vector2(width, height);
         return go;
     }

@@ -169,7 +169,7 @@ namespace UnityEngine
             {
                 float before = anim.played;
                 anim.played += Time.deltaTime;
-                foreach (var e in anim.events.Where(e => e.time > before && e.time <= anim.played || e.time == 0 && before == 0 && anim.played > 0))
+                foreach (var e in anim.events.Where(e => e.time > before && e.time <= anim.played))
                     SendAll(anim.gameObject, e.method);
             }
             foreach (MonoBehaviour mb in Behaviours().Where(b => b.started)) if (Runs(mb)) Send(mb, "OnRenderObject");
@@ -270,7 +270,7 @@ namespace UnityEngine
 
         internal static void Destroy(Object obj, float delay)
         {
-            if (!(obj is null) && !obj.IsGone) doomed.Add((obj, delay <= 0 && !inFrame ? 0 : time + delay));
+            if (!(obj is null) && !obj.IsGone) doomed.Add((obj, time + delay));
         }
 
         static void DestroyNow(Object obj)

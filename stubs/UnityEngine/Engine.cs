@@ -278,16 +278,13 @@ namespace UnityEngine
             if (obj.IsGone) return;
             if (obj is GameObject go)
             {
-                foreach (GameObject g in Tree(go).ToList())
-                {
-                    StopRoutines(g);
-                    g.destroyed = true;
-                }
+                StopRoutines(go);
+                foreach (GameObject g in Tree(go).ToList()) g.destroyed = true;
                 go.transform.m_parent?.children.Remove(go.transform);
             }
             else if (obj is Component c && !(c is Transform))
             {
-                if (c is MonoBehaviour mb) routines.ForEach(r => { if (r.owner == (object)mb) r.done = true; });
+                (c as MonoBehaviour)?.StopAllCoroutines();
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
             }

@@ -278,17 +278,22 @@ public static class Scenes
     {
         GameObject enemy = Enemy(prefabs, "Turret Enemy", "Enemy", 1.5f);
         enemy.AddComponent<EnemyHealth>().maxHealth = 10;
-        GameObject head = Make("Head", enemy.transform);
-        Look(head, "turret head");
-        head.AddComponent<PlayerTrackingTurret>();
-        // The head's up looks at the player, so the shooting point's right is turned to it.
-        GameObject point = Make("Shooting Point", head.transform, 0, 0.8f);
-        point.transform.localRotation = Quaternion.Euler(0, 0, 90);
         Turret turret = enemy.AddComponent<Turret>();
         turret.bulletPrefab = red;
-        turret.shootingPoint = point.transform;
+        turret.shootingPoint = Head(enemy, "turret head", 0.8f);
         enemy.AddComponent<MoveTowardsPlayer>().turret = turret;
         return enemy;
+    }
+
+    // A head that turns to the player: its up looks at the player, so the shooting point's right is turned to it.
+    static Transform Head(GameObject enemy, string look, float reach)
+    {
+        GameObject head = Make("Head", enemy.transform);
+        Look(head, look);
+        head.AddComponent<PlayerTrackingTurret>();
+        GameObject point = Make("Shooting Point", head.transform, 0, reach);
+        point.transform.localRotation = Quaternion.Euler(0, 0, 90);
+        return point.transform;
     }
 
     static GameObject ShotgunEnemy(Transform prefabs, GameObject red, GameObject purple)
@@ -321,7 +326,7 @@ public static class Scenes
         BossShooting shooting = boss.AddComponent<BossShooting>();
         shooting.redBulletPrefab = red;
         shooting.purpleBulletPrefab = purple;
-        shooting.shootingPoint = Make("Shooting Point", boss.transform, 1.5f, 0).transform;
+        shooting.shootingPoint = Head(boss, "boss head", 1.5f);
         boss.AddComponent<MoveTowardsPlayer>().moveSpeed = 3;
         return boss;
     }

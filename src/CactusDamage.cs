@@ -17,7 +17,7 @@ public class CactusDamage : MonoBehaviour
         StartCoroutine(deleteIn6Seconds());
     }
 
-    void OnTriggerStay2D(Collider2D other)
+    void OnTriggerEnter2D(Collider2D other)
     {
         if (other.CompareTag("Enemy"))
         {

@@ -207,6 +207,7 @@ public class PlayerHealth : MonoBehaviour
     void ReloadScene()
     {
         // Reload the current scene
+        SplashText.ResetSplashQueue();
         UnityEngine.SceneManagement.SceneManager.LoadScene(UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
     }
 

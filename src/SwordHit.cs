@@ -17,6 +17,7 @@ public class SwordHit : MonoBehaviour
     void Start()
     {
         playerHealth = FindObjectOfType<PlayerHealth>();
+        isRage = playerHealth.GetRage() != 0f;
     }
 
 
@@ -79,7 +80,7 @@ public class SwordHit : MonoBehaviour
                 Vector2 knockbackDirection = ((Vector2)other.transform.position - (Vector2)transform.position).normalized;
                 enemyRigidbody.velocity = Vector2.zero;
                 enemyRigidbody.AddForce(knockbackDirection * knockbackForce, ForceMode2D.Impulse);
-                StartCoroutine(StopKnockback(enemyRigidbody));
+                enemy.StartCoroutine(StopKnockback(enemyRigidbody));
             }
             
         }

@@ -29,6 +29,7 @@ public class ResetStage : MonoBehaviour
     void ResetStageAction()
     {
         // Reload the current stage
+        SplashText.ResetSplashQueue();
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the host's side. It holds the scenes and objects, runs frames of 1/60
-// second (physics, Start, Update, coroutines, LateUpdate, animation events, OnRenderObject, destroys,
+// second (Start, physics, Update, coroutines, LateUpdate, animation events, OnRenderObject, destroys,
 // scene loads) and plays them from typed commands: hold, press, click, wait, show and map.
 using System;
 using System.Collections;
@@ -148,8 +148,8 @@ namespace UnityEngine
             frame++;
             inFrame = true;
             time += Time.deltaTime;
-            if (Time.timeScale > 0) PhysicsStep();
             foreach (MonoBehaviour mb in Behaviours().Where(b => !b.started)) { mb.started = true; Send(mb, "Start"); }
+            if (Time.timeScale > 0) PhysicsStep();
             if (pendingClick != null)
             {
                 Action click = pendingClick;

@@ -70,6 +70,7 @@ public class JobTests : GameTest
         GameObject enemy = Spawn(EnemyPrefab(0), 0, -4);
         GameObject bullet = Spawn(BulletPrefab(false), -0.5f, -3);
         Items.IncreaseItemCount("Baguette", 2);
+        Items.IncreaseItemCount("Coffee", 2);
         Run("click 0 -4");
         Transform swing = Object.FindObjectsOfType<SwordHit>().Single().transform;
         Assert.Equal(1.2f, swing.localScale.x, 3);
@@ -78,6 +79,7 @@ public class JobTests : GameTest
         Assert.True(enemy.transform.position.y < -4.2f);
         Run("wait 0.3");
         Assert.Empty(Object.FindObjectsOfType<SwordHit>());
+        Assert.Equal(Vector2.zero, enemy.GetComponent<Rigidbody2D>().velocity);
         Items.IncreaseItemCount("DamageUp", 4);
         Run("click 0 -4", "wait 0.1");
         Assert.True(enemy == null);
@@ -101,12 +103,22 @@ public class JobTests : GameTest
         Assert.Equal(4, Object.FindObjectsOfType<Image>().Count(i => i.name == "Heart(Clone)"));
         Health.Heal(-3);
         GameObject before = Player;
+        ShowName();
         Run("wait 1.6");
         Spawn(BulletPrefab(false), 0, 0);
         Run("wait 0.2");
         Assert.True(before == null);
         Assert.Equal(0, Items.GetItemCount("HealthUp"));
         Assert.Equal(6, Health.GetCurrentHealth());
+        ShowName();
+        Assert.Contains("text \"Coffee\" alpha 0.5", Run("wait 0.5", "show Splash"));
+
+        // A death while a name shows leaves the next name free to show.
+        void ShowName()
+        {
+            Object.Instantiate(Health.splashTextPrefab);
+            SplashText.EnqueueSplashText("Coffee", "Swing faster", null);
+        }
     }
 
     [Fact]
@@ -150,6 +162,17 @@ public class JobTests : GameTest
         Assert.Equal(2, Count("Meteorite(Clone)"));
         Run("wait 1.5");
         Assert.Equal(0, Count("Meteorite(Clone)"));
+        EnemyPrefab(0).GetComponent<EnemyHealth>().maxHealth = 5;
+        GameObject turret = Spawn(EnemyPrefab(0), 0, -4);
+        Run("click 0 -4", "wait 0.1");
+        Assert.True(turret == null);
+        EnemyPrefab(0).GetComponent<EnemyHealth>().maxHealth = 2;
+        turret = Spawn(EnemyPrefab(0), 30, 30);
+        PlaceAt(GameObject.Find("Cactus(Clone)"), 30, 30);
+        Run("wait 1.5");
+        Assert.True(turret != null);
+        Run("wait 1");
+        Assert.True(turret == null);
 
         StartStage();
         Items.IncreaseItemCount("Peace", 1);
@@ -241,6 +264,9 @@ public class JobTests : GameTest
         Run("click " + boss.transform.position.x + " " + boss.transform.position.y, "wait 0.1");
         Assert.Equal(0.97f, bar.transform.Find("Pivot").localScale.x, 2);
         Run("wait 10.5");
+        // The boss's head has turned its aimed shots to the player.
+        Transform aim = boss.GetComponent<BossShooting>().shootingPoint;
+        Assert.True(Vector2.Distance(aim.right, (Player.transform.position - aim.position).normalized) < 0.3f);
         Assert.True(Count("Red Bullet(Clone)") + Count("Purple Bullet(Clone)") > 0);
         Items.IncreaseItemCount("Bomb", 1);
         Items.IncreaseItemCount("Landmine", 1);
@@ -334,7 +360,9 @@ public class JobTests : GameTest
         Assert.Null(GameObject.Find("Pickup Coffee"));
         Assert.Contains("text \"Coffee\" alpha 0.5", Run("wait 0.5", "show Splash"));
         Assert.Contains("text \"Swing faster\"", Run("wait 1", "show Splash"));
-        Assert.Contains("alpha 0", Run("wait 6", "show Splash"));
+        Run("hold R 5.1", "wait 0.1", "hold W 0.8", "hold A 0.25", "press E");
+        Assert.Contains("text \"Coffee\" alpha 0.5", Run("wait 0.5", "show Splash"));
+        Assert.Contains("alpha 0", Run("wait 7", "show Splash"));
     }
 
     [Fact]

@@ -26,6 +26,9 @@ public static class Scenes
         new[] { "CursedHP", "Many more hearts, slower" },
     };
 
+    // The items the cursed shrine can curse; PlayerHealth and the shrine's menu read the same list.
+    static readonly string[] Curseable = { "DamageUp", "HealthUp" };
+
     static bool registered;
 
     public static void Register()
@@ -182,7 +185,7 @@ public static class Scenes
         health.spriteRenderer = sprite;
         health.hitSound = new AudioClip();
         health.PlayerObject = player.transform;
-        health.CurseableItems = new[] { "DamageUp", "HealthUp" };
+        health.CurseableItems = Curseable;
         health.CursedItems = new[] { "CursedDamage", "CursedHP" };
         GameObject cactus = Make("Cactus", prefabs);
         Look(cactus, "cactus");
@@ -383,8 +386,8 @@ public static class Scenes
         GameObject ui = Make("CursedUI", mainCamera);
         ui.SetActive(false);
         CursedUIScript script = ui.AddComponent<CursedUIScript>();
-        script.curseableItems = new[] { "DamageUp", "HealthUp" };
-        script.itemSprites = new[] { new Sprite("DamageUp"), new Sprite("HealthUp") };
+        script.curseableItems = Curseable;
+        script.itemSprites = System.Array.ConvertAll(Curseable, name => new Sprite(name));
         script.curseButtons = new CurseButton[2];
         for (int i = 0; i < 2; i++)
         {

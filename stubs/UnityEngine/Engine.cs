@@ -346,7 +346,8 @@ namespace UnityEngine
 
         static void Describe(GameObject g, int depth, string filter, StringBuilder sb)
         {
-            if (filter == "" || g.name.Contains(filter))
+            bool shown = filter == "" || g.name.Contains(filter);
+            if (shown)
             {
                 var parts = new List<string> { new string(' ', depth * 2) + g.name };
                 if (g.tag != "Untagged") parts.Add($"[{g.tag}]");
@@ -387,8 +388,7 @@ namespace UnityEngine
                 sb.AppendLine(string.Join(" ", parts));
             }
             // Under an object that is shown, its whole tree is shown.
-            if (filter == "" || g.name.Contains(filter)) filter = "";
-            foreach (Transform child in g.transform.children.Where(c => !c.IsGone && c.gameObject.activeSelf)) Describe(child.gameObject, depth + 1, filter, sb);
+            foreach (Transform child in g.transform.children.Where(c => !c.IsGone && c.gameObject.activeSelf)) Describe(child.gameObject, depth + 1, shown ? "" : filter, sb);
         }
 
         // One character for each 4x4 cells: the first letter of the last tilemap with a tile there, @ the player.

@@ -16,7 +16,7 @@ public static class Scenes
         new[] { "DashUp", "Dash further" }, new[] { "DashCooldownDown", "Dash more often" },
         new[] { "SlowdownDash", "Time slows while you dash" }, new[] { "Coffee", "Swing faster" },
         new[] { "Baguette", "A longer sword" }, new[] { "DamageUp", "Hit harder" },
-        new[] { "HealthUp", "One more heart" }, new[] { "GlassHeart", "Two of them save you once" },
+        new[] { "HealthUp", "One more heart" }, new[] { "GlassHeart", "Saves you once, then breaks" },
         new[] { "HammerTime", "Get up again, cursed" }, new[] { "Rage", "Getting hit makes you angry" },
         new[] { "LEGO", "Getting hit grows a cactus" }, new[] { "Meteorite", "Getting hit calls meteors" },
         new[] { "Peace", "Getting hit raises a mind shield" }, new[] { "Homework", "Slower enemies, faster bullets" },

@@ -16,6 +16,7 @@ public class BossEnemy : MonoBehaviour
 
     private BossHealthBar healthBarInstance;
     private GameObject healthbar;
+    private bool isDefeated = false; // Destroy waits for the frame's end: a later hit must not defeat the boss again
 
     public GameObject explosion;
     public GameObject Glyph;
@@ -51,6 +52,11 @@ public class BossEnemy : MonoBehaviour
 
     void DefeatBoss()
     {
+        if (isDefeated)
+        {
+            return;
+        }
+        isDefeated = true;
         if (OnDefeated != null)
         {
             OnDefeated(); 

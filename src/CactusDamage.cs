@@ -11,6 +11,7 @@ public class CactusDamage : MonoBehaviour
 {
     public int damageAmount = 1; // Amount of damage per tick
     public float damageInterval = 1f; // Time interval between damage ticks
+    private Dictionary<GameObject, Coroutine> damageCoroutines = new Dictionary<GameObject, Coroutine>(); // The running damage of each enemy inside
 
     private void Start()
     {
@@ -22,7 +23,7 @@ public class CactusDamage : MonoBehaviour
         if (other.CompareTag("Enemy"))
         {
 
-            StartCoroutine(DamageOverTime(other.gameObject));
+            damageCoroutines[other.gameObject] = StartCoroutine(DamageOverTime(other.gameObject));
         }
     }
 
@@ -30,7 +31,11 @@ public class CactusDamage : MonoBehaviour
     {
         if (other.CompareTag("Enemy"))
         {
-            StopCoroutine(DamageOverTime(other.gameObject));
+            Coroutine damage;
+            if (damageCoroutines.TryGetValue(other.gameObject, out damage))
+            {
+                StopCoroutine(damage);
+            }
         }
     }
 

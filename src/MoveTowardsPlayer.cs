@@ -68,7 +68,7 @@ public class MoveTowardsPlayer : MonoBehaviour
         direction.Normalize(); // Normalize the vector to maintain consistent movement speed
 
         // Calculate the new position to maintain a certain distance from the player
-        float distanceToMaintain = 5f; // The distance you want to maintain from the player
+        float distanceToMaintain = distanceToKeep; // The distance you want to maintain from the player
         Vector3 newPosition = playerPos - direction * distanceToMaintain;
 
         // If the new position is too close to the player, adjust it to move around the side

@@ -61,7 +61,7 @@ public class PlayerDash : MonoBehaviour
         // make time fast!
         string slowdownDash = "SlowdownDash";
         int slowdownDashCount=ItemManager.Instance.GetItemCount(slowdownDash);
-        Time.timeScale = 1-0.1f*slowdownDashCount;
+        Time.timeScale = Mathf.Max(1-0.1f*slowdownDashCount, 0.1f);
 
         isDashing = true;
     }

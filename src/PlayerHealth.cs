@@ -125,7 +125,7 @@ public class PlayerHealth : MonoBehaviour
                     ItemManager.Instance.RemoveItems("HammerTime", 1);
                     CurseAll();
                 }
-                else if (ItemManager.Instance.GetItemCount("GlassHeart") > 1)
+                else if (ItemManager.Instance.GetItemCount("GlassHeart") > 0)
                 {
                     string LittleKey = "GlassHeart";
                     int LittleCount=ItemManager.Instance.GetItemCount(LittleKey);

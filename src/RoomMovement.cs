@@ -38,8 +38,8 @@ public class RoomMovement : MonoBehaviour
         List<GameObject> allRooms = new List<GameObject>();
         allRooms.AddRange(InstantiateSingleRoom(bossRooms));
         allRooms.AddRange(InstantiateRooms(alwaysAppearRooms));
-        InstantiateRandomPercentageOfRooms(optionalRooms, 0.5f);
-        InstantiateRandomNumberOfRooms(randomRooms, minRandomRooms, maxRandomRooms);
+        allRooms.AddRange(InstantiateRandomPercentageOfRooms(optionalRooms, 0.5f));
+        allRooms.AddRange(InstantiateRandomNumberOfRooms(randomRooms, minRandomRooms, maxRandomRooms));
 
         if (showPaths == true)
         {

@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.Tilemaps;
 using UnityEngine.UI;
 using Xunit;
 
@@ -61,6 +62,12 @@ public class JobTests : GameTest
         Assert.Equal(1f, Time.timeScale);
         // 0.4 s of walking is 4 units; the dash adds 20 units a second for its 0.2 s.
         Assert.InRange(Player.transform.position.x, 7.5f, 8.6f);
+        // Ten or more slow time to a tenth, not to a stop: the dash still ends.
+        Items.IncreaseItemCount("SlowdownDash", 10);
+        Run("wait 1.3", "hold D+LeftShift 0.1");
+        Assert.Equal(0.1f, Time.timeScale, 3);
+        Run("hold D 2");
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
@@ -122,7 +129,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job07_HammerTimeAndTwoGlassHeartsSaveThePlayer()
+    public void Job07_HammerTimeAndGlassHeartsSaveThePlayer()
     {
         StartStage();
         Items.IncreaseItemCount("HammerTime", 1);
@@ -145,6 +152,17 @@ public class JobTests : GameTest
         Assert.Equal(1, Items.GetItemCount("BrokenGlassHeart"));
         Assert.Equal(1, Items.GetItemCount("HalfHealthUp"));
         Assert.Contains("text \"Broken Glass Heart\"", Run("wait 1.2", "show Splash"));
+
+        Run("wait 0.4");
+        Items.IncreaseItemCount("GlassHeart", 1);
+        Health.Heal(1 - Health.GetCurrentHealth());
+        GameObject before = Player;
+        Spawn(BulletPrefab(false), 0, 0);
+        Run("wait 0.1");
+        Assert.True(before != null);
+        Assert.Equal(1, Health.GetCurrentHealth());
+        Assert.Equal(0, Items.GetItemCount("GlassHeart"));
+        Assert.Equal(2, Items.GetItemCount("BrokenGlassHeart"));
     }
 
     [Fact]
@@ -310,8 +328,13 @@ public class JobTests : GameTest
         Assert.Contains("@", map);
         BoxCollider2D[] rooms = Object.FindObjectsOfType<BoxCollider2D>().Where(c => c.CompareTag("RoomTrigger")).ToArray();
         Assert.Equal(5, rooms.Length);
+        Tilemap corridors = GameObject.Find("Corridors").GetComponent<Tilemap>();
         foreach (BoxCollider2D room in rooms)
+        {
             Assert.DoesNotContain(rooms, other => other != room && room.IsTouching(other));
+            Vector3Int path = corridors.WorldToCell(room.transform.parent.Find("Path").position);
+            Assert.NotNull(corridors.GetTilesBlock(new BoundsInt(path, new Vector3Int(1, 1, 1)))[0]);
+        }
     }
 
     [Fact]

@@ -35,20 +35,6 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void OneGlassHeartDoesNotSaveThePlayer()
-    {
-        StartStage();
-        Items.IncreaseItemCount("GlassHeart", 1);
-        Health.Heal(-5);
-        GameObject before = Player;
-        Spawn(BulletPrefab(false), 0, 0);
-        Run("wait 0.2");
-        Assert.True(before == null);
-        Assert.Equal(0, Items.GetItemCount("GlassHeart"));
-        Assert.Equal(6, Health.GetCurrentHealth());
-    }
-
-    [Fact]
     public void ADashWaitsForItsCooldownWhichDashCooldownDownShortens()
     {
         StartStage();

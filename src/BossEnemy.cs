@@ -61,15 +61,15 @@ public class BossEnemy : MonoBehaviour
         {
             OnDefeated(); 
         }
-        string itemName = "Bomb";
+        string bombName = "Bomb";
 
-        if (ItemManager.Instance.GetItemCount(itemName) != 0)
+        if (ItemManager.Instance.GetItemCount(bombName) != 0)
         {
             Instantiate(explosion, transform.position, Quaternion.identity);
         }
-        string itemName2 = "Landmine";
+        string landmineName = "Landmine";
 
-        if (ItemManager.Instance.GetItemCount(itemName2) != 0)
+        if (ItemManager.Instance.GetItemCount(landmineName) != 0)
         {
             Instantiate(Glyph, transform.position, Quaternion.identity);
         }

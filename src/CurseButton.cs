@@ -19,10 +19,10 @@ public class CurseButton : MonoBehaviour
     void Start()
     {
         Debug.Log("Start");
-        GameObject canvas = GameObject.Find("Main Camera"); //find the Main camera. It contains the Cursed Extra Options UI
+        GameObject mainCamera = GameObject.Find("Main Camera"); //find the Main camera. It contains the Cursed Extra Options UI
         // Reaches CursedUI through the camera's transform, because Transform.Find also finds
         // inactive children, which GameObject.Find would not.
-        CurseUi = canvas.transform.Find("CursedUI").gameObject; // store the Cursed Extra Options UI
+        CurseUi = mainCamera.transform.Find("CursedUI").gameObject; // store the Cursed Extra Options UI
         // If several objects carry this tag, only one of them is used.
         cursedShrine = GameObject.FindGameObjectWithTag("Cursed shrine"); //find the cursed shrine
         itemManager = ItemManager.Instance; //store the ItemManager
@@ -44,9 +44,9 @@ public class CurseButton : MonoBehaviour
         CurseUi.GetComponent<CursedUIScript>().UpdateButtons(); //Update the buttons
     }
 
-    public void assignSprite(Sprite spriteAssign, string assign) // complete the spriteAssign and AssignedItemName fields
+    public void assignSprite(Sprite sprite, string itemName) // set the shown sprite and AssignedItemName
     {
-        spriteToSet.sprite = spriteAssign;
-        AssignedItemName = assign;
+        spriteToSet.sprite = sprite;
+        AssignedItemName = itemName;
     }
 }

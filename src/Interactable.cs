@@ -20,10 +20,10 @@ public class Interactable : MonoBehaviour
         {
             if (!hasCursed)
             {
-                GameObject canvas = GameObject.Find("Main Camera"); // the Main camera contains the Cursed Extra Options UI
-                GameObject CurseUi = canvas.transform.Find("CursedUI").gameObject;
-                CurseUi.SetActive(true);
-                CurseUi.GetComponent<CursedUIScript>().UpdateButtons();
+                GameObject mainCamera = GameObject.Find("Main Camera"); // the Main camera contains the Cursed Extra Options UI
+                GameObject curseUi = mainCamera.transform.Find("CursedUI").gameObject;
+                curseUi.SetActive(true);
+                curseUi.GetComponent<CursedUIScript>().UpdateButtons();
                 Time.timeScale = 0f; // stops the game until a button is clicked
             }
             return;

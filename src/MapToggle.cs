@@ -13,10 +13,10 @@ public class MapToggle : MonoBehaviour
     {
         mainCamera = GameObject.Find("Main Camera").GetComponent<Camera>();
         alternativeCamera = GameObject.Find("Map").GetComponent<Camera>();
-        CanvasFinder index1 = mainCamera.GetComponent<CanvasFinder>();
-        CanvasFinder index2 = alternativeCamera.GetComponent<CanvasFinder>();
-        mainCameraCanvas = index1.canvas;
-        alternativeCameraCanvas = index2.canvas;
+        CanvasFinder mainCanvasFinder = mainCamera.GetComponent<CanvasFinder>();
+        CanvasFinder mapCanvasFinder = alternativeCamera.GetComponent<CanvasFinder>();
+        mainCameraCanvas = mainCanvasFinder.canvas;
+        alternativeCameraCanvas = mapCanvasFinder.canvas;
         mainCamera.enabled = mainCameraEnabled;
         mainCameraCanvas.SetActive(mainCameraEnabled);
         alternativeCamera.enabled = alternativeCameraEnabled;

@@ -6,7 +6,7 @@ public class MoveTowardsPlayer : MonoBehaviour
     public float FollowRadius = 10f; // The range within which the enemy starts following the player
     public float distanceToKeep = 5.0f; // Distance to maintain from the player
     private GameObject player;
-    private float movespeedReal;
+    private float moveSpeedReal;
     public Turret turret;
 
 
@@ -22,15 +22,15 @@ public class MoveTowardsPlayer : MonoBehaviour
         
         player = GameObject.FindGameObjectWithTag("Player");
 
-        movespeedReal = moveSpeed;
+        moveSpeedReal = moveSpeed;
         
-        string firekey = "Homework";
-        int fireCount=ItemManager.Instance.GetItemCount(firekey);
-        for(int i = 0; i < fireCount; i ++){
-            movespeedReal *= 0.75f;
+        string homeworkKey = "Homework";
+        int homeworkCount=ItemManager.Instance.GetItemCount(homeworkKey);
+        for(int i = 0; i < homeworkCount; i ++){
+            moveSpeedReal *= 0.75f;
         }
-        if(movespeedReal < 1){
-            movespeedReal = 1;
+        if(moveSpeedReal < 1){
+            moveSpeedReal = 1;
         }
         
         // Check if the player is within the follow radius
@@ -82,7 +82,7 @@ public class MoveTowardsPlayer : MonoBehaviour
         }
 
         // Move the enemy towards the new position
-        transform.position = Vector3.MoveTowards(transform.position, newPosition, movespeedReal * Time.deltaTime);
+        transform.position = Vector3.MoveTowards(transform.position, newPosition, moveSpeedReal * Time.deltaTime);
         Debug.Log("Moving towards the player.");
     }
 }

@@ -47,9 +47,9 @@ public class PauseMenu : MonoBehaviour
     {
         if (pauseCanvas != null)
         {
-            MapToggle MT = FindObjectOfType<MapToggle>();
-            if(!MT.isMainOn()){
-                MT.SwitchCameras();
+            MapToggle mapToggle = FindObjectOfType<MapToggle>();
+            if(!mapToggle.isMainOn()){
+                mapToggle.SwitchCameras();
             }
 
             pauseCanvas.SetActive(!pauseCanvas.activeSelf); // Toggle visibility

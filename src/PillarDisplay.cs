@@ -14,8 +14,8 @@ public class PillarDisplay : MonoBehaviour
     // Start is called once before the first execution of Update after the MonoBehaviour is created
     void Start()
     {
-        CanvasFinder index = GameObject.Find("Map").GetComponent<Camera>().GetComponent<CanvasFinder>();
-        mapCanvas = index.canvas.GetComponent<Canvas>();
+        CanvasFinder mapCanvasFinder = GameObject.Find("Map").GetComponent<Camera>().GetComponent<CanvasFinder>();
+        mapCanvas = mapCanvasFinder.canvas.GetComponent<Canvas>();
         DisplayMapImage();
         DeletePillars();
         
@@ -30,10 +30,10 @@ public class PillarDisplay : MonoBehaviour
 
                 mapImage = Instantiate(mapImagePrefab, mapCanvas.transform);
                 mapImage.transform.position = gameObject.transform.position;
-                MapImageHandle MapImage = mapImage.GetComponent<MapImageHandle>();
-                if (MapImage != null)
+                MapImageHandle mapImageHandle = mapImage.GetComponent<MapImageHandle>();
+                if (mapImageHandle != null)
                 {
-                    MapImage.SetPillarReference(this); // Set a reference to this PillarScript instance for later use
+                    mapImageHandle.SetPillarReference(this); // Set a reference to this PillarDisplay instance for later use
                 }
             }
             else

@@ -55,7 +55,7 @@ public class PlayerHealth : MonoBehaviour
         }
 
         string HealthUp = "HealthUp";
-        int HealthUptCount=ItemManager.Instance.GetItemCount(HealthUp);
+        int HealthUpCount=ItemManager.Instance.GetItemCount(HealthUp);
 
         string CursedHealthDown = "CursedDamage";
         int CursedHealthDownCount= ItemManager.Instance.GetItemCount(CursedHealthDown);
@@ -63,7 +63,7 @@ public class PlayerHealth : MonoBehaviour
         string CursedHP = "CursedHP";
         int CursedHPCount= ItemManager.Instance.GetItemCount(CursedHP);
 
-        maxHealth = 6+HealthUptCount*2-CursedHealthDownCount*2+CursedHPCount*4;
+        maxHealth = 6+HealthUpCount*2-CursedHealthDownCount*2+CursedHPCount*4;
 
         if (rage != 0){
             SetColor(spriteRenderer, angryColor);
@@ -127,14 +127,14 @@ public class PlayerHealth : MonoBehaviour
                 }
                 else if (ItemManager.Instance.GetItemCount("GlassHeart") > 0)
                 {
-                    string LittleKey = "GlassHeart";
-                    int LittleCount=ItemManager.Instance.GetItemCount(LittleKey);
-                    if(LittleCount != 0){
-                        Heal(LittleCount);
-                        ItemManager.Instance.RemoveItems("GlassHeart", LittleCount);
+                    string GlassHeartKey = "GlassHeart";
+                    int GlassHeartCount=ItemManager.Instance.GetItemCount(GlassHeartKey);
+                    if(GlassHeartCount != 0){
+                        Heal(GlassHeartCount);
+                        ItemManager.Instance.RemoveItems("GlassHeart", GlassHeartCount);
                         ItemManager.Instance.PickUpItem(itemBroken);
-                        ItemManager.Instance.IncreaseItemCount("HalfHealthUp", LittleCount-1);
-                        for(int i = 0; i < LittleCount; i++){
+                        ItemManager.Instance.IncreaseItemCount("HalfHealthUp", GlassHeartCount-1);
+                        for(int i = 0; i < GlassHeartCount; i++){
                             TriggerSplashText();
                         }
                         if (currentHealth > maxHealth)

@@ -3,7 +3,7 @@ using UnityEngine;
 public class PlayerSpawn : MonoBehaviour
 {
     public GameObject player;
-    private GameObject palyer;
+    private GameObject spawnedPlayer;
     bool moved = false;
     // Start is called once before the first execution of Update after the MonoBehaviour is created
     void Awake()
@@ -15,8 +15,8 @@ public class PlayerSpawn : MonoBehaviour
     void Update()
     {
         if(!moved){
-        palyer = Instantiate(player, gameObject.transform);
-        palyer.transform.position = gameObject.transform.position;
+        spawnedPlayer = Instantiate(player, gameObject.transform);
+        spawnedPlayer.transform.position = gameObject.transform.position;
         moved = true;
         }
     }

@@ -125,7 +125,7 @@ public class Room : MonoBehaviour
             GameObject key = Instantiate(keyPrefab, transform.position, Quaternion.identity);
         }
     }
-    public float getRadiussy()
+    public float getRadius()
     {
         return radiuss;
     }

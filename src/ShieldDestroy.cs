@@ -13,9 +13,9 @@ public class ShieldDestroy : MonoBehaviour
         shieldDurability = shieldAmount;
     }
 
-    public void LowerDurability(int X)
+    public void LowerDurability(int amount)
     {
-        shieldDurability = shieldDurability - X;
+        shieldDurability = shieldDurability - amount;
     }
 
     void Update()

@@ -89,7 +89,7 @@ public class SwordHit : MonoBehaviour
         {
             Rigidbody2D bossRigidbody = other.GetComponent<Rigidbody2D>();
             boss.TakeDamage(SwordDamage);
-            StartCoroutine(StopKnockbackinstant(bossRigidbody));
+            StartCoroutine(StopKnockbackInstant(bossRigidbody));
         }
     }
     
@@ -106,7 +106,7 @@ public class SwordHit : MonoBehaviour
         yield return null;
     }
     
-    IEnumerator StopKnockbackinstant(Rigidbody2D enemy)
+    IEnumerator StopKnockbackInstant(Rigidbody2D enemy)
     {
         // Check if the enemy still exists before stopping the knockback
         if (enemy != null)

@@ -77,15 +77,15 @@ public class control : MonoBehaviour
             vertical *= moveLimiter;
         }
 
-        string itemName = "SpeedUp";
-        int itemCount = ItemManager.Instance.GetItemCount(itemName);
-        string itemName1 = "CursedHP";
-        int itemCount1 = ItemManager.Instance.GetItemCount(itemName1);
-        string itemName2 = "NukeJuice";
-        int itemCount2 = ItemManager.Instance.GetItemCount(itemName2);
+        string speedUpName = "SpeedUp";
+        int speedUpCount = ItemManager.Instance.GetItemCount(speedUpName);
+        string cursedHPName = "CursedHP";
+        int cursedHPCount = ItemManager.Instance.GetItemCount(cursedHPName);
+        string nukeJuiceName = "NukeJuice";
+        int nukeJuiceCount = ItemManager.Instance.GetItemCount(nukeJuiceName);
         // For example, 2 SpeedUp, 1 NukeJuice and 3 CursedHP give 10 + 1.4 + 2 - 3 = 10.4; enough
         // CursedHP would drop below 1, which is floored next.
-        runSpeed = 10 + (itemCount * 0.7f) + (itemCount2 * 2) - (itemCount1 * 1);
+        runSpeed = 10 + (speedUpCount * 0.7f) + (nukeJuiceCount * 2) - (cursedHPCount * 1);
         if (runSpeed < 1)
         {
             runSpeed = 1;

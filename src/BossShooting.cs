@@ -89,10 +89,7 @@ public class BossShooting : MonoBehaviour
         for (int i = 0; i < shotsPerFastWave; i++)
         {
             Debug.Log("Executing FastShotAttack");
-            // Get the direction from the boss object to the shooting point
-            Vector2 direction = (shootingPoint.TransformDirection(Vector2.up)); // Assuming the forward direction of the shooting point is along the Y-axis
-
-            // Shoot a bullet towards the calculated direction
+            // Shoot a bullet from the shooting point
             GameObject newBullet = Instantiate(redBulletPrefab, shootingPoint.position, shootingPoint.rotation);
             // Set the bullet's movement direction to the shooting point's right direction
             newBullet.GetComponent<BulletMovement>().SetBulletDirection(shootingPoint.right);

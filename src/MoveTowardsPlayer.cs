@@ -68,8 +68,7 @@ public class MoveTowardsPlayer : MonoBehaviour
         direction.Normalize(); // Normalize the vector to maintain consistent movement speed
 
         // Calculate the new position to maintain a certain distance from the player
-        float distanceToMaintain = distanceToKeep; // The distance you want to maintain from the player
-        Vector3 newPosition = playerPos - direction * distanceToMaintain;
+        Vector3 newPosition = playerPos - direction * distanceToKeep;
 
         // If the new position is too close to the player, adjust it to move around the side
         if (Vector3.Distance(enemyPos, newPosition) <= 0.1f)
@@ -78,7 +77,7 @@ public class MoveTowardsPlayer : MonoBehaviour
             Vector3 perpendicularDirection = transform.right;
 
             // Adjust the new position to move around the side of the player
-            newPosition += perpendicularDirection * distanceToMaintain * 0.5f;
+            newPosition += perpendicularDirection * distanceToKeep * 0.5f;
         }
 
         // Move the enemy towards the new position

@@ -35,9 +35,8 @@ public class PlayerHealth : MonoBehaviour
     void Start()
     {
         // Set the current health to the saved health
-        int currentHealth = SavedStats.Instance.GetPlayerHealth();
+        currentHealth = SavedStats.Instance.GetPlayerHealth();
         audioSource = GetComponent<AudioSource>(); // Get the AudioSource component attached to the player
-        this.currentHealth = currentHealth;
         StartCoroutine(RageTimer());
     }
 
@@ -258,14 +257,12 @@ public class PlayerHealth : MonoBehaviour
 
     void SetColor(SpriteRenderer graphic, Color newColor)
     {
-        Color oldColor = graphic.color;
         graphic.color = newColor;
     }
     void TriggerSplashText()
     {
         //Instantiate the SplashText prefab and queue the broken item's name and description
-        GameObject splashTextObject = Instantiate(splashTextPrefab, transform.position, Quaternion.identity);
-        SplashText splashText = splashTextObject.GetComponent<SplashText>();
+        Instantiate(splashTextPrefab, transform.position, Quaternion.identity);
         SplashText.EnqueueSplashText(displayNameBroken, descriptionBroken, displaySpriteBroken);
     }
 
@@ -276,7 +273,7 @@ public class PlayerHealth : MonoBehaviour
         if(MeteoriteCount != 0){
             for(int i = 0; i < MeteoriteCount;i++){
                 Vector3 randomLocation = new Vector3(Random.Range(-5f, 5f), Random.Range(-5f, 5f), 0f);
-                GameObject meteorInstance = Instantiate(meteoritePrefab, transform.position+randomLocation, Quaternion.identity);
+                Instantiate(meteoritePrefab, transform.position+randomLocation, Quaternion.identity);
             }
         }  
 
@@ -298,7 +295,7 @@ public class PlayerHealth : MonoBehaviour
             return;
             }
 
-            GameObject shield = Instantiate(mindShieldPrefab, PlayerObject.position, PlayerObject.rotation);
+            Instantiate(mindShieldPrefab, PlayerObject.position, PlayerObject.rotation);
 
         }
     }

@@ -93,7 +93,7 @@ public class Room : MonoBehaviour
         string key = "Pillar";
         if(ItemManager.Instance.GetItemCount(key) != 0){
         // Spawn the map pillar in the room
-        GameObject newPillar = Instantiate(pillarPrefab, transform.position, Quaternion.identity);
+        Instantiate(pillarPrefab, transform.position, Quaternion.identity);
         
         }
         Debug.Log("Pillar spawned at: " + transform.position);
@@ -122,7 +122,7 @@ public class Room : MonoBehaviour
         if (keyPrefab != null)
         {
             // Spawn the key at the room's center
-            GameObject key = Instantiate(keyPrefab, transform.position, Quaternion.identity);
+            Instantiate(keyPrefab, transform.position, Quaternion.identity);
         }
     }
     public float getRadius()

@@ -410,7 +410,7 @@ public class RoomMovement : MonoBehaviour
             if (triggerTransform != null)
             {
                 colliderSize = triggerTransform.GetComponent<BoxCollider2D>().size;
-                roomCenter = triggerTransform.transform.position;
+                roomCenter = triggerTransform.position;
             }
 
             Collider2D[] colliders = Physics2D.OverlapBoxAll(roomCenter, colliderSize, 0f);

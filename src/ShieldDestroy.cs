@@ -9,8 +9,7 @@ public class ShieldDestroy : MonoBehaviour
 
     void Start()
     {
-        int shieldAmount = ItemManager.Instance.GetItemCount("Shield");
-        shieldDurability = shieldAmount;
+        shieldDurability = ItemManager.Instance.GetItemCount("Shield");
     }
 
     public void LowerDurability(int amount)

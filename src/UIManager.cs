@@ -49,7 +49,6 @@ using UnityEngine.UI;
     private void UpdateHearts()
     {
         int currentHealth = playerHealth.GetCurrentHealth();
-        int maxHearts = playerHealth.GetMaxHealth();
 
         for (int i = 0; i < heartImages.Count; i++)
         {
